@@ -285,6 +285,7 @@ namespace DCS_2000E_Wave {
                     }
                 }
                 readbytes = serialPort1.BytesToRead;
+                if (readbytes > 0)
                 serialPort1.Read(indat, insize,serialPort1.BytesToRead);
                 insize += readbytes;
 
