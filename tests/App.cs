@@ -2,7 +2,10 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ScopeStandIn;
@@ -126,6 +129,44 @@ namespace DCS_2000E_Wave.Tests {
 				Post(() => Application.Exit());
 				thread.Join(10000);
 			}
+		}
+	}
+
+	// -------------------------------------
+	// A scope on a slow link: the stand-in's answers, but each screen comes in two
+	// parts, the first share of it at once and the rest after a pause
+	// -------------------------------------
+	public class SlowScope : IDisposable {
+		public Socket Listener;
+		private ManualResetEvent disposed = new ManualResetEvent(false);
+
+		public SlowScope(EndPoint where, double share, int pause) {
+			Listener = new Socket(where.AddressFamily, SocketType.Stream, ProtocolType.Unspecified);
+			Listener.Bind(where);
+			Listener.Listen(1);
+			Thread thread = new Thread(() => {
+				try {
+					using (NetworkStream stream = new NetworkStream(Listener.Accept(), true)) {
+						StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+						string line;
+						while ((line = reader.ReadLine()) != null) {
+							byte[] answer = App.Scope.Answer(line) ?? new byte[0];
+							int first = line == "disp:outp?" ? (int)(answer.Length * share) : answer.Length;
+							stream.Write(answer, 0, first);
+							if (first < answer.Length)
+								disposed.WaitOne(pause);
+							stream.Write(answer, first, answer.Length - first);
+						}
+					}
+				} catch (Exception) {
+				}
+			});
+			thread.IsBackground = true;
+			thread.Start();
+		}
+		public void Dispose() {
+			disposed.Set();
+			Listener.Close();
 		}
 	}
 }

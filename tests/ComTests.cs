@@ -12,7 +12,7 @@ using Xunit;
 namespace DCS_2000E_Wave.Tests {
 	// -------------------------------------
 	// COM, through the serial stand-in to the scope stand-in's socket:
-	// Start, Stop, Read wave, Read Pict, SaveFile, a port that never answers
+	// Start, Stop, Read wave, Read Pict, SaveFile, a port that never answers, a screen that comes in parts
 	// -------------------------------------
 	public class ComTests {
 		private static void StartCom(App app, string port) {
@@ -116,6 +116,20 @@ namespace DCS_2000E_Wave.Tests {
 			Assert.Equal(10000, lines.Skip(1).Count(line => short.TryParse(line, out short v)));
 			using (Bitmap picture = new Bitmap(png))
 				Assert.Equal(new Size(800, 480), picture.Size);
+		}
+
+		[Fact]
+		public void ScreenThatComesInPartsIsDrawnWhole() {
+			string path = Path.Combine(Path.GetTempPath(), "DCS-slow-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+			File.Delete(path);
+			using (App app = new App())
+			using (new SlowScope(new UnixEndPoint(path), 0.75, 500)) {
+				PictureBox picture = app.Get<PictureBox>("pictureBox1");
+				StartCom(app, path);
+				Assert.True(app.Until(() => picture.Image != null));
+				App.AssertScopeScreen(app.Ui(() => picture.Image));
+				Stop(app);
+			}
 		}
 
 		[Fact]

@@ -276,7 +276,7 @@ namespace DCS_2000E_Wave {
 						serialPort1.Read(indat, insize, readbytes);
 						insize += readbytes;
 						loopcnt = 0;
-					} else if(insize + readbytes > strlen) {
+					} else if(insize + serialPort1.BytesToRead > strlen) {
 						break;
 					} else if(loopcnt > 80) {
 						loopflg = 1;
