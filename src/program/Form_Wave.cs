@@ -504,8 +504,9 @@ namespace DCS_2000E_Wave {
 			byte[] bufx = new byte[655350];
 			MemoryStream ms = new MemoryStream();  
 			Encoding enc = Encoding.UTF8;
-			while (m_TcpClient.Available <  ln) {
+			while (m_TcpClient.Available <  ln && loopflg == 0) {
 				System.Threading.Thread.Sleep(100);
+				Application.DoEvents();
 			}
 			Available = m_TcpClient.Available;
 			if (Available >= ln) {
@@ -524,9 +525,16 @@ namespace DCS_2000E_Wave {
 					}
 					ln = parsedLen;
 					byte[] bufp = new byte[ln + 2];
-					while (m_TcpClient.Available > ln) {
-						m_NetworkStream.Read(bufp, 0, ln);
+					int got = 0;
+					while (got < ln && loopflg == 0) {
+						if (m_TcpClient.Available > 0) {
+							got += m_NetworkStream.Read(bufp, got, ln - got);
+						} else {
+							System.Threading.Thread.Sleep(10);
+							Application.DoEvents();
+						}
 					}
+					if (got < ln) return;
 					Application.DoEvents();
 					if (m_TcpClient.Available > 0 && m_TcpClient.Available < 10) 
 						m_NetworkStream.Read(buf01, 0, m_TcpClient.Available);
