@@ -353,17 +353,12 @@ namespace DCS_2000E_Wave {
 			cmbCOMPorts.Items.Clear();
 			List<string> lst = new List<string>(SerialPort.GetPortNames());
 			var moc = new System.Management.ManagementClass("Win32_SerialPort").GetInstances();
-			foreach (var item in lst
-		
-					.Cast<string>()
-					.SelectMany(str => moc.Cast<System.Management.ManagementObject>(),
-												 (str, mo) => new { str, mo })
-					.Select(param => new { param, devName = param.mo["Name"].ToString() })
-					.Select(param => new { param, devID = param.param.mo["DeviceID"].ToString() })
-					.Where(param => Regex.IsMatch(param.param.devName, param.param.param.str + "[^0-9]"))
-					.Select(param => new { str = param.param.param.str,
-										   devName = param.param.devName})
-			) {
+			foreach (var item in from str in lst
+					from System.Management.ManagementObject mo in moc
+					let devName = mo["Name"].ToString()
+					let devID = mo["DeviceID"].ToString()
+					where Regex.IsMatch(devName, str + "[^0-9]")
+					select new { str, devName }) {
 				cmbCOMPorts.Items.Add(item.str + ": " + item.devName);
 			}
 			if (cmbCOMPorts.Items.Count > 0)
