@@ -162,13 +162,13 @@ namespace DCS_2000E_Wave {
 				txtReadBuf.Text += rstr;
 				Application.DoEvents();
 
-				int dummy = 0;
+				int waiting = 0;
 				int len = 0;
 				while (len < mem_length * 2) {
 					if (serialPort1.BytesToRead > 1) {
-						dummy = serialPort1.BytesToRead;
-						serialPort1.Read(dat, len, dummy);
-						len += dummy;
+						waiting = serialPort1.BytesToRead;
+						serialPort1.Read(dat, len, waiting);
+						len += waiting;
 					}
 					System.Threading.Thread.Sleep(100);
 				}
@@ -376,7 +376,7 @@ namespace DCS_2000E_Wave {
 		// LAN Read Picture
 		// -------------------------------------
 		private void btnStartLan_Click(object sender, EventArgs e) {
-			int tpf = 2;
+			int series = 2;
 			btnExitLan.Enabled = false;
 			btnStopLan.Enabled = true;
 			btnStartLan.Enabled = false;
@@ -400,12 +400,12 @@ namespace DCS_2000E_Wave {
 					string[] str = txtReadBuf.Text.Split(',');
 					this.Text = this.Text + " [" + str[1] + " ]";
 					txtReadBuf.Text = "";
-					if(str[1].IndexOf("-1")>0) tpf = 1;
+					if(str[1].IndexOf("-1")>0) series = 1;
 					loopflg = 0;
 					while (loopflg == 0) {
 						SocketSendData("disp:outp?" + "\n");
 						System.Threading.Thread.Sleep(250);
-						if(tpf==1) System.Threading.Thread.Sleep(250);
+						if(series==1) System.Threading.Thread.Sleep(250);
 						SocketReadBinaryPict();
 						Application.DoEvents();
 					}
@@ -479,11 +479,11 @@ namespace DCS_2000E_Wave {
 			}
 		}
 		private void SocketReadString() {
-			int Available = m_TcpClient.Available;          
-			byte[] b = new byte[Available];
+			int available = m_TcpClient.Available;          
+			byte[] b = new byte[available];
 			MemoryStream ms = new MemoryStream();  
 			Encoding enc = Encoding.UTF8;
-			if (Available > 0) {
+			if (available > 0) {
 				do {
 					m_NetworkStream.Read(b, 0, 1);
 					ms.Write(b, 0, 1);
@@ -493,7 +493,6 @@ namespace DCS_2000E_Wave {
 			}
 		}
 		private void SocketReadBinaryPict() {
-			int Available;
 			int ln = 10;
 			byte[] buf01 = new byte[ln + 2];
 			byte[] bufx = new byte[655350];
@@ -503,17 +502,16 @@ namespace DCS_2000E_Wave {
 				System.Threading.Thread.Sleep(100);
 				Application.DoEvents();
 			}
-			Available = m_TcpClient.Available;
-			if (Available >= ln) {
+			if (m_TcpClient.Available >= ln) {
 				m_NetworkStream.Read(buf01, 0, 2);
 				ms.Write(buf01, 0, 2);
-				Available = buf01[1] - 48;
-				if (Available > 4 && Available < 8) {
-					m_NetworkStream.Read(buf01, 0, Available);
-					ms.Write(buf01, 0, Available);
+				int digits = buf01[1] - 48;
+				if (digits > 4 && digits < 8) {
+					m_NetworkStream.Read(buf01, 0, digits);
+					ms.Write(buf01, 0, digits);
 					ms.Close();
 					int parsedLen;
-					if (!int.TryParse(enc.GetString(ms.GetBuffer(), 2, Available), out parsedLen) || parsedLen <= 0) {
+					if (!int.TryParse(enc.GetString(ms.GetBuffer(), 2, digits), out parsedLen) || parsedLen <= 0) {
 						if (m_TcpClient.Available > 0)
 							m_NetworkStream.Read(bufx, 0, Math.Min(m_TcpClient.Available, bufx.Length));
 						return;
